@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Security;
 
@@ -12,6 +13,12 @@ namespace BraleLix
         /// </summary>
         public unsafe partial class ZenlelixLogUserData
         {
+            [StructLayout(LayoutKind.Sequential, Size = 8)]
+            public partial struct __Internal
+            {
+                internal global::System.IntPtr userData;
+            }
+
             public global::System.IntPtr __Instance { get; protected set; }
 
             protected bool __ownsNativeInstance;
@@ -178,6 +185,35 @@ namespace BraleLix
                 // Passes ownership as the flag, so only instances created or copied here release
                 // their memory.
                 Dispose(disposing: true, callNativeDtor: __ownsNativeInstance);
+            }
+
+            /// <summary>
+            /// Also frees the progress text when this wrapper set it.
+            /// </summary>
+            protected internal virtual void Dispose(bool disposing, bool callNativeDtor)
+            {
+                if (__Instance == IntPtr.Zero)
+                    return;
+                ZenlelixMemTransferInfo __dummy;
+                NativeToManagedMap.TryRemove(__Instance, out __dummy);
+                if (__progressText_OwnsNativeMemory)
+                    Marshal.FreeCoTaskMem(((__Internal*) __Instance)->progressText);
+                if (__ownsNativeInstance)
+                    Marshal.FreeHGlobal(__Instance);
+                __Instance = IntPtr.Zero;
+            }
+
+            /// <summary>
+            /// The native UTF-8 text; a value set here is a copy that this wrapper owns.
+            /// </summary>
+            public string ProgressText
+            {
+                get => Marshal.PtrToStringUTF8(((__Internal*) __Instance)->progressText);
+                set
+                {
+                    ((__Internal*) __Instance)->progressText = Util.Convert.ReplaceUTF8(((__Internal*) __Instance)->progressText, __progressText_OwnsNativeMemory, value);
+                    __progressText_OwnsNativeMemory = value != null;
+                }
             }
 
             [StructLayout(LayoutKind.Sequential, Size = 40)]
@@ -393,6 +429,13 @@ namespace BraleLix
                 *((__Internal*) __Instance) = *((__Internal*) _0.__Instance);
             }
 
+            /// <summary>
+            /// The bytes of the fixed field, as Util.Convert.StringFromBytes takes them.
+            /// </summary>
+            public byte[] DeviceIdentifier => new ReadOnlySpan<byte>(((__Internal*) __Instance)->deviceIdentifier, 512).ToArray();
+
+            public byte[] Name => new ReadOnlySpan<byte>(((__Internal*) __Instance)->name, 512).ToArray();
+
             protected internal virtual void Dispose(bool disposing, bool callNativeDtor)
             {
                 if (__Instance == IntPtr.Zero)
@@ -512,6 +555,24 @@ namespace BraleLix
                 *((__Internal*) __Instance) = *((__Internal*) _0.__Instance);
             }
 
+            /// <summary>
+            /// The numDevices entries of devices, each read at its 7200-byte offset and copied
+            /// into a wrapper that owns its memory, so it outlives this discovery info.
+            /// </summary>
+            public List<ZenlelixDeviceInfo> Devices
+            {
+                get
+                {
+                    var native = (__Internal*) __Instance;
+                    var devices = new List<ZenlelixDeviceInfo>();
+                    for (var i = 0; i < native->numDevices; i++)
+                    {
+                        devices.Add(ZenlelixDeviceInfo.__CreateInstance(*(ZenlelixDeviceInfo.__Internal*) (native->devices + i * 7200)));
+                    }
+                    return devices;
+                }
+            }
+
             protected internal virtual void Dispose(bool disposing, bool callNativeDtor)
             {
                 if (__Instance == IntPtr.Zero)
@@ -622,6 +683,8 @@ namespace BraleLix
                 NativeToManagedMap[__Instance] = this;
                 *((__Internal*) __Instance) = *((__Internal*) _0.__Instance);
             }
+
+            public byte[] Identifier => new ReadOnlySpan<byte>(((__Internal*) __Instance)->identifier, 512).ToArray();
 
             protected internal virtual void Dispose(bool disposing, bool callNativeDtor)
             {
@@ -758,6 +821,90 @@ namespace BraleLix
                 [SuppressUnmanagedCodeSecurity]
                 [DllImport("../ZENLELIX.dll", EntryPoint = "??0csiImageInfo@ZENLELIX@@QEAA@AEBU01@@Z", CallingConvention = CallingConvention.Cdecl)]
                 internal static extern global::System.IntPtr cctor(global::System.IntPtr __instance, global::System.IntPtr _0);
+            }
+        }
+        /// <summary>
+        /// <para>Stores one delivered image, as zenlelix.GetNextImage fills it.</para>
+        /// </summary>
+        public unsafe class ZenlelixNewBufferEventData
+        {
+            public global::System.IntPtr __Instance { get; protected set; }
+
+            public ZenlelixNewBufferEventData()
+            {
+                __Instance = Marshal.AllocHGlobal(sizeof(__Internal));
+            }
+
+            /// <summary>
+            /// The data stream handle that delivered the image, which zenlelix.ReleaseImage takes.
+            /// </summary>
+            public ulong Sender => ((__Internal*) __Instance)->sender;
+
+            [StructLayout(LayoutKind.Sequential)]
+            public partial struct __Internal
+            {
+                internal ulong sender;
+                internal ulong frameId;
+                internal ulong timestamp;
+                internal global::System.IntPtr data;
+                internal ulong dataSize;
+                internal ZenlelixImageInfo.__Internal imageInfo;
+            }
+        }
+
+        /// <summary>
+        /// <para>Stores one device event, as zenlelix.WaitForEvent fills it.</para>
+        /// </summary>
+        public unsafe class ZenlelixEventData
+        {
+            public global::System.IntPtr __Instance { get; protected set; }
+
+            public ZenlelixEventData()
+            {
+                __Instance = Marshal.AllocHGlobal(sizeof(__Internal));
+            }
+
+            [StructLayout(LayoutKind.Sequential)]
+            public partial struct __Internal
+            {
+                internal ZenlelixEventType type;
+                internal ZenlelixModuleLevel module;
+                internal ulong sender;
+                internal ulong timestamp;
+                internal fixed sbyte name[512];
+            }
+        }
+
+        /// <summary>
+        /// <para>Stores the acquisition counters of a data stream.</para>
+        /// </summary>
+        public unsafe class ZenlelixAcquistionStatistics
+        {
+            public global::System.IntPtr __Instance { get; protected set; }
+
+            public ZenlelixAcquistionStatistics()
+            {
+                __Instance = Marshal.AllocHGlobal(sizeof(__Internal));
+            }
+
+            /// <summary>
+            /// Twelve counters, 96 bytes; the counters after numFramesStarted may stay zero.
+            /// </summary>
+            [StructLayout(LayoutKind.Sequential)]
+            public partial struct __Internal
+            {
+                internal ulong numBuffersAnnounced;
+                internal ulong numBuffersFree;
+                internal ulong numFramesDelivered;
+                internal ulong numFramesReleased;
+                internal ulong numFramesAwaitingRelease;
+                internal ulong numFramesStarted;
+                internal ulong numFramesIncomplete;
+                internal ulong numFramesLost;
+                internal ulong numFramesUnderrun;
+                internal ulong numFramesCorrupt;
+                internal ulong numPacketsResent;
+                internal ulong numPacketsMissing;
             }
         }
     }

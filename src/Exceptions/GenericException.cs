@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 using System.Runtime.Serialization;
 using BraleLix.ZENLELIX;
 
@@ -42,5 +43,20 @@ namespace BraleLix.Exceptions
         public ZenlelixErr ErrorCode { get; }
 
         public override string Message => base.Message;
+
+        /// <summary>
+        /// The code's text as zenlelix.GetErrorDescription gives it, or the code's name where that
+        /// call does not succeed.
+        /// </summary>
+        private static unsafe string ToMessage(ZenlelixErr ec)
+        {
+            var buffer = stackalloc sbyte[512];
+            if (zenlelix.GetErrorDescription(ec, buffer, 512) != ZenlelixErr.ZenlelixSuccess)
+            {
+                return ec.ToString();
+            }
+
+            return Marshal.PtrToStringUTF8((IntPtr) buffer);
+        }
     }
 }

@@ -7,6 +7,10 @@ namespace BraleLix.Exceptions
     /// </summary>
     public interface IHelperFunctions
     {
+        /// <summary>
+        /// Implementations are expected to throw for a failing code and return normally on
+        /// ZenlelixSuccess.
+        /// </summary>
         void ThrowIfErr(ZenlelixErr csierr);
     }
 }

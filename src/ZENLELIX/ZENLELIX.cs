@@ -194,6 +194,11 @@ namespace BraleLix.ZENLELIX
 
     public unsafe partial class ZenlelixEventUserData
     {
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        public partial struct __Internal
+        {
+            internal global::System.IntPtr userData;
+        }
 
         public global::System.IntPtr __Instance { get; protected set; }
 
@@ -258,6 +263,11 @@ namespace BraleLix.ZENLELIX
 
     public unsafe partial class ZenlelixMemTransferUserData
     {
+        [StructLayout(LayoutKind.Sequential, Size = 8)]
+        public partial struct __Internal
+        {
+            internal global::System.IntPtr userData;
+        }
 
         public global::System.IntPtr __Instance { get; protected set; }
 

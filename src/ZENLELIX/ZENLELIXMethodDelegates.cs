@@ -21,4 +21,19 @@ namespace BraleLix.ZENLELIX
     [SuppressUnmanagedCodeSecurity]
     [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
     public unsafe delegate void CB_FEATURE_INVALIDATED_PFN([MarshalAs(UnmanagedType.CustomMarshaler, MarshalTypeRef = typeof(UTF8Marshaller))] string featureName, System.IntPtr featureManager);
+
+    /// <summary>
+    /// Raised during discovery with the pointer to the ZenlelixDiscoveryInfo being filled.
+    /// </summary>
+    [SuppressUnmanagedCodeSecurity]
+    [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
+    public unsafe delegate void ZenlelixDiscoveryInfoCallbackFunc(System.IntPtr discoveryInfo);
+
+    /// <summary>
+    /// Raised during a file transfer with the pointer to a ZenlelixMemTransferInfo and the user
+    /// data pointer given to the transfer.
+    /// </summary>
+    [SuppressUnmanagedCodeSecurity]
+    [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
+    public unsafe delegate void ZenlelixMemTransferCallbackFunc(System.IntPtr memTransferInfo, System.IntPtr userdata);
 }

@@ -132,5 +132,49 @@ namespace BraleLix.ZENLELIX
         {
             Dispose(disposing: true, callNativeDtor: __ownsNativeInstance);
         }
+
+        /// <summary>
+        /// Also frees the file name and type that this wrapper set.
+        /// </summary>
+        protected internal virtual void Dispose(bool disposing, bool callNativeDtor)
+        {
+            if (__Instance == IntPtr.Zero)
+                return;
+            ZenlelixFileTransferParams __dummy;
+            NativeToManagedMap.TryRemove(__Instance, out __dummy);
+            if (__fileName_OwnsNativeMemory)
+                Marshal.FreeCoTaskMem(((__Internal*) __Instance)->fileName);
+            if (__fileType_OwnsNativeMemory)
+                Marshal.FreeCoTaskMem(((__Internal*) __Instance)->fileType);
+            if (__ownsNativeInstance)
+                Marshal.FreeHGlobal(__Instance);
+            __Instance = IntPtr.Zero;
+        }
+
+        /// <summary>
+        /// The native UTF-8 file name; a value set here is a copy that this wrapper owns.
+        /// </summary>
+        public string FileName
+        {
+            get => Marshal.PtrToStringUTF8(((__Internal*) __Instance)->fileName);
+            set
+            {
+                ((__Internal*) __Instance)->fileName = Util.Convert.ReplaceUTF8(((__Internal*) __Instance)->fileName, __fileName_OwnsNativeMemory, value);
+                __fileName_OwnsNativeMemory = value != null;
+            }
+        }
+
+        /// <summary>
+        /// The native UTF-8 file type; a value set here is a copy that this wrapper owns.
+        /// </summary>
+        public string FileType
+        {
+            get => Marshal.PtrToStringUTF8(((__Internal*) __Instance)->fileType);
+            set
+            {
+                ((__Internal*) __Instance)->fileType = Util.Convert.ReplaceUTF8(((__Internal*) __Instance)->fileType, __fileType_OwnsNativeMemory, value);
+                __fileType_OwnsNativeMemory = value != null;
+            }
+        }
     }
 }
