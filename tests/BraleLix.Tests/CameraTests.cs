@@ -1,0 +1,52 @@
+using System.Linq;
+using BraleLix.Exceptions;
+using BraleLix.ZENLELIX;
+using Xunit;
+
+namespace BraleLix.Tests
+{
+    public class CameraTests : SimulatedCameraTest
+    {
+        [Fact]
+        public void OpenAndClose_TrackIsOpenAndASecondCloseDoesNothing()
+        {
+            var camera = StartLibrary().Discovery.Cameras.Single();
+            Assert.False(camera.IsOpen());
+
+            camera.Open();
+            Assert.True(camera.IsOpen());
+            Assert.Equal("Camera One", camera.Name);
+
+            camera.Close();
+            Assert.False(camera.IsOpen());
+            camera.Close();
+        }
+
+        [Fact]
+        public void Open_OfACameraThatIsGoneThrowsNotFoundWithTheCodeText()
+        {
+            var library = StartLibrary();
+            var camera = library.Discovery.Cameras.Single();
+            WriteProducer("sim.cti", "CAM2,Camera Two,M,V,S,1");
+            library.Discovery.UpdateCameras.ToList();
+
+            var e = Assert.Throws<GenericException>(() => camera.Open());
+            Assert.Equal(ZenlelixErr.ZenlelixNotFound, e.ErrorCode);
+            Assert.StartsWith("Not found", e.Message);
+            Assert.False(camera.IsOpen());
+        }
+
+        [Fact]
+        public void DataStreams_OpensAClosedCameraAndGivesDistinctIdentifiers()
+        {
+            var camera = StartLibrary("CAM1,Camera One,M,V,S,3").Discovery.Cameras.Single();
+
+            var streams = camera.DataStreams;
+
+            Assert.True(camera.IsOpen());
+            Assert.Equal(3u, camera.NumDataStreams);
+            Assert.Equal(3, streams.Select(s => s.Identifier).Distinct().Count());
+            camera.Close();
+        }
+    }
+}
