@@ -464,7 +464,7 @@ int zenlelixGetDataStreamInfo(uint64_t device, uint32_t index, DataStreamInfo *i
     if (index >= d->numStreams)
         return leave(ZE_InvalidParameter);
     memset(info, 0, sizeof *info);
-    snprintf(info->identifier, 512, "%s_Stream%u", d->identifier, index);
+    snprintf(info->identifier, 512, "%.480s_Stream%u", d->identifier, index);
     snprintf(info->displayName, 512, "Stream %u", index);
     info->index = index;
     return leave(ZE_Success);
@@ -753,5 +753,430 @@ int zenlelixGetLibraryVersion(uint32_t *major, uint32_t *minor, uint32_t *patch,
     *patch = 0;
     *revision = 0;
     *build = 1;
+    return leave(ZE_Success);
+}
+
+/* ---- Features ---- */
+
+static int64_t payloadSize(Device *d)
+{
+    return d->value[F_WIDTH] * d->value[F_HEIGHT] * bitsPerPixel(d->value[F_PIXELFORMAT]) / 8;
+}
+
+/* Finds the open camera and the named feature of the given type (0: any), or the status that
+ * refuses the call; write asks for a read-write feature on a camera not opened for reading only. */
+static int findFeature(uint64_t device, const char *name, int module, int type, int write, Device **d, int *f)
+{
+    *d = findDevice(device);
+    if (!*d)
+        return ZE_InvalidHandle;
+    if (module != DEVICE_MODULE)
+        return ZE_NotAvailable;
+    for (*f = 0; *f < NF; (*f)++)
+    {
+        if (!name || strcmp(featureDefs[*f].name, name) != 0)
+            continue;
+        if (type && featureDefs[*f].type != type)
+            return ZE_InvalidParameter;
+        if (write && ((*d)->mode == DEV_MODE_READ || featureDefs[*f].access != ACCESS_READ_WRITE))
+            return ZE_NoAccess;
+        return ZE_Success;
+    }
+    return ZE_NotFound;
+}
+
+#define FEATURE(type, write) \
+    Device *d; \
+    int f, status; \
+    ENTER(); \
+    if ((status = findFeature(device, name, module, type, write, &d, &f)) != ZE_Success) \
+        return leave(status)
+
+/* A feature's value changed: its invalidate callbacks run and its camera's change events queue. */
+static void changed(Device *d, int f)
+{
+    for (int i = 0; i < 64; i++)
+    {
+        Event *e = &events[i];
+        if (e->handle && e->owner == d->handle && e->type == EVT_FEATURE_CHANGE && e->count < 32)
+        {
+            e->queue[(e->head + e->count) % 32].feature = f;
+            e->queue[(e->head + e->count++) % 32].timestamp = now();
+        }
+    }
+    pthread_cond_broadcast(&cond);
+    for (int i = 0; i < 16; i++)
+        if (d->callbacks[i].cb && d->callbacks[i].feature == f)
+            d->callbacks[i].cb(featureDefs[f].name, d->callbacks[i].obj);
+    if (f == F_WIDTH || f == F_HEIGHT || f == F_PIXELFORMAT)
+        changed(d, F_PAYLOAD);
+}
+
+static void fillEntry(FeatureParameter *p, int entry)
+{
+    p->type = T_ENUM;
+    p->valueInt = pixelFormats[entry].value;
+    copyText(p->valueStr, pixelFormats[entry].name, 512);
+    p->enumIndex = (int8_t) entry;
+    p->enumCounter = NUM_FORMATS;
+}
+
+static void fillParameter(Device *d, int f, FeatureParameter *p)
+{
+    memset(p, 0, sizeof *p);
+    p->type = featureDefs[f].type;
+    p->visibility = 1;
+    p->access = featureDefs[f].access;
+    p->valueInt = f == F_PAYLOAD ? payloadSize(d) : d->value[f];
+    p->incrementInt = featureDefs[f].inc;
+    p->minimumInt = featureDefs[f].min;
+    p->maximumInt = featureDefs[f].max;
+    p->valueFlt = f == F_EXPOSURE ? d->exposure : 0;
+    p->minimumFlt = featureDefs[f].minFlt;
+    p->maximumFlt = featureDefs[f].maxFlt;
+    if (f == F_USERID)
+    {
+        copyText(p->valueStr, d->userId, 512);
+        p->maximumStringLength = USERID_MAX;
+    }
+    for (int k = 0; f == F_PIXELFORMAT && k < NUM_FORMATS; k++)
+        if (pixelFormats[k].value == d->value[f])
+            fillEntry(p, k);
+    copyText(p->displayName, featureDefs[f].name, 512);
+    copyText(p->name, featureDefs[f].name, 512);
+    copyText(p->tooltip, featureDefs[f].tooltip, 512);
+    copyText(p->valueUnit, featureDefs[f].unit, 512);
+    if (f == F_USERDATA)
+    {
+        p->featureRegAddress = USERDATA_ADDRESS;
+        p->featureRegLength = USERDATA_LENGTH;
+    }
+    p->isFeature = 1;
+}
+
+int zenlelixGetFeatureBool(uint64_t device, const char *name, uint8_t *value, int module)
+{
+    FEATURE(T_BOOL, 0);
+    *value = d->value[f] != 0;
+    return leave(ZE_Success);
+}
+
+int zenlelixSetFeatureBool(uint64_t device, const char *name, int value, int module)
+{
+    FEATURE(T_BOOL, 1);
+    d->value[f] = value != 0;
+    changed(d, f);
+    return leave(ZE_Success);
+}
+
+int zenlelixGetFeatureInt(uint64_t device, const char *name, int64_t *value, int module)
+{
+    FEATURE(T_INT, 0);
+    *value = f == F_PAYLOAD ? payloadSize(d) : d->value[f];
+    return leave(ZE_Success);
+}
+
+int zenlelixSetFeatureInt(uint64_t device, const char *name, int64_t value, int module)
+{
+    FEATURE(T_INT, 1);
+    if (value < featureDefs[f].min || value > featureDefs[f].max || (value - featureDefs[f].min) % featureDefs[f].inc)
+        return leave(ZE_InvalidValue);
+    d->value[f] = value;
+    changed(d, f);
+    return leave(ZE_Success);
+}
+
+int zenlelixGetFeatureFloat(uint64_t device, const char *name, double *value, int module)
+{
+    FEATURE(T_FLOAT, 0);
+    *value = d->exposure;
+    return leave(ZE_Success);
+}
+
+int zenlelixSetFeatureFloat(uint64_t device, const char *name, double value, int module)
+{
+    FEATURE(T_FLOAT, 1);
+    if (!(value >= featureDefs[f].minFlt && value <= featureDefs[f].maxFlt))
+        return leave(ZE_InvalidValue);
+    d->exposure = value;
+    changed(d, f);
+    return leave(ZE_Success);
+}
+
+int zenlelixGetFeatureString(uint64_t device, const char *name, char *value, uint64_t *size, int module)
+{
+    FEATURE(T_STRING, 0);
+    uint64_t needed = strlen(d->userId) + 1;
+    if (*size < needed)
+    {
+        *size = needed;
+        return leave(ZE_WrongBufferSize);
+    }
+    memcpy(value, d->userId, needed);
+    *size = needed;
+    return leave(ZE_Success);
+}
+
+int zenlelixSetFeatureString(uint64_t device, const char *name, const char *value, int module)
+{
+    FEATURE(T_STRING, 1);
+    if (!value || strlen(value) > USERID_MAX)
+        return leave(ZE_InvalidValue);
+    strcpy(d->userId, value);
+    changed(d, f);
+    return leave(ZE_Success);
+}
+
+/* UserSetLoad, the one command: every read-write feature back to its first value. */
+int zenlelixExecuteCommand(uint64_t device, const char *name, int module)
+{
+    FEATURE(T_COMMAND, 1);
+    d->exposure = featureDefs[F_EXPOSURE].firstFlt;
+    d->userId[0] = 0;
+    memset(d->memory + USERDATA_ADDRESS, 0, USERDATA_LENGTH);
+    for (int k = 0; k < NF; k++)
+        if (featureDefs[k].access == ACCESS_READ_WRITE && featureDefs[k].type != T_COMMAND)
+        {
+            d->value[k] = featureDefs[k].first;
+            changed(d, k);
+        }
+    return leave(ZE_Success);
+}
+
+int zenlelixIsCommandActive(uint64_t device, const char *name, uint8_t *active, int module)
+{
+    FEATURE(T_COMMAND, 0);
+    *active = 0;
+    return leave(ZE_Success);
+}
+
+int zenlelixGetFeatureReg(uint64_t device, const char *name, char *buffer, uint64_t *length, int module)
+{
+    FEATURE(T_REGISTER, 0);
+    if (*length > USERDATA_LENGTH)
+        *length = USERDATA_LENGTH;
+    memcpy(buffer, d->memory + USERDATA_ADDRESS, *length);
+    return leave(ZE_Success);
+}
+
+int zenlelixSetFeatureReg(uint64_t device, const char *name, const char *buffer, uint64_t length, int module)
+{
+    FEATURE(T_REGISTER, 1);
+    memcpy(d->memory + USERDATA_ADDRESS, buffer, buffer ? strnlen(buffer, length < USERDATA_LENGTH ? length : USERDATA_LENGTH) : 0);
+    changed(d, f);
+    return leave(ZE_Success);
+}
+
+int zenlelixGetFeatureEnum(uint64_t device, const char *name, FeatureParameter *parameter, int module)
+{
+    FEATURE(T_ENUM, 0);
+    fillParameter(d, f, parameter);
+    return leave(ZE_Success);
+}
+
+int zenlelixSetFeatureEnum(uint64_t device, const char *name, const char *value, int module)
+{
+    FEATURE(T_ENUM, 1);
+    for (int k = 0; value && k < NUM_FORMATS; k++)
+        if (strcmp(pixelFormats[k].name, value) == 0)
+        {
+            d->value[f] = pixelFormats[k].value;
+            changed(d, f);
+            return leave(ZE_Success);
+        }
+    return leave(ZE_InvalidValue);
+}
+
+int zenlelixGetFeatureEnumEntryByIndex(uint64_t device, const char *name, int index, FeatureParameter *parameter, int module)
+{
+    FEATURE(T_ENUM, 0);
+    if (index < 0 || index >= NUM_FORMATS)
+        return leave(ZE_InvalidParameter);
+    memset(parameter, 0, sizeof *parameter);
+    fillEntry(parameter, index);
+    return leave(ZE_Success);
+}
+
+int zenlelixGetFeatureEnumEntryByName(uint64_t device, const char *name, const char *entry, FeatureParameter *parameter, int module)
+{
+    FEATURE(T_ENUM, 0);
+    for (int k = 0; entry && k < NUM_FORMATS; k++)
+        if (strcmp(pixelFormats[k].name, entry) == 0)
+        {
+            memset(parameter, 0, sizeof *parameter);
+            fillEntry(parameter, k);
+            return leave(ZE_Success);
+        }
+    return leave(ZE_NotFound);
+}
+
+int zenlelixGetFeatureParameter(uint64_t device, const char *name, FeatureParameter *parameter, int module)
+{
+    FEATURE(0, 0);
+    fillParameter(d, f, parameter);
+    return leave(ZE_Success);
+}
+
+/* The children of Root are all the other features, in the order of the table. */
+int zenlelixIterateFeatureTree(uint64_t device, const char *name, uint32_t index, char *nameOut, uint64_t size, int *type, int module)
+{
+    FEATURE(T_CATEGORY, 0);
+    if (index >= NF - 1)
+        return leave(ZE_NotFound);
+    if (size < strlen(featureDefs[index + 1].name) + 1)
+        return leave(ZE_WrongBufferSize);
+    strcpy(nameOut, featureDefs[index + 1].name);
+    *type = featureDefs[index + 1].type;
+    return leave(ZE_Success);
+}
+
+int zenlelixRegisterInvalidateCB(uint64_t device, const char *name, void *obj, InvalidateFunc callback, int module)
+{
+    FEATURE(0, 0);
+    for (int i = 0; i < 16; i++)
+        if (!d->callbacks[i].cb)
+        {
+            d->callbacks[i].feature = f;
+            d->callbacks[i].obj = obj;
+            d->callbacks[i].cb = callback;
+            return leave(ZE_Success);
+        }
+    return leave(ZE_InvalidParameter);
+}
+
+int zenlelixUnRegisterInvalidateCB(uint64_t device, const char *name, int module)
+{
+    FEATURE(0, 0);
+    for (int i = 0; i < 16; i++)
+        if (d->callbacks[i].feature == f)
+            d->callbacks[i].cb = NULL;
+    return leave(ZE_Success);
+}
+
+/* ---- File transfer and memory ---- */
+
+int zenlelixGetUpdateFileType(uint64_t device, const char *fileName, char *type, uint64_t size)
+{
+    ENTER();
+    if (!findDevice(device))
+        return leave(ZE_InvalidHandle);
+    if (!fileName || access(fileName, R_OK) != 0)
+        return leave(ZE_NotFound);
+    const char *dot = strrchr(fileName, '.'), *slash = strrchr(fileName, '/');
+    const char *extension = dot && (!slash || dot > slash) ? dot + 1 : "bin";
+    if (size < strlen(extension) + 1)
+        return leave(ZE_WrongBufferSize);
+    strcpy(type, extension);
+    return leave(ZE_Success);
+}
+
+/* Moves size bytes in parts of 1 KiB (into out, when given), telling the listener of each part
+ * and of the end. */
+static int transfer(uint64_t device, const uint8_t *data, uint64_t size, FILE *out, TransferFunc listener, void *userdata)
+{
+    char text[128];
+    uint64_t done = 0;
+    int status = ZE_Success;
+    MemTransferInfo info = {device, size, 0, 1, ZE_Success, text};
+    while (done < size && status == ZE_Success)
+    {
+        uint64_t part = size - done < 1024 ? size - done : 1024;
+        if (out && fwrite(data + done, 1, part, out) != part)
+            status = ZE_FileOperationFailure;
+        done += part;
+        snprintf(text, sizeof text, "%llu of %llu bytes", (unsigned long long) done, (unsigned long long) size);
+        info.bytesTransferred = done;
+        if (listener && status == ZE_Success)
+            listener(&info, userdata);
+    }
+    info.status = status == ZE_Success ? 3 : 4;
+    info.errorCode = status;
+    snprintf(text, sizeof text, status == ZE_Success ? "Transfer finished" : "Transfer failed");
+    if (listener)
+        listener(&info, userdata);
+    return status;
+}
+
+int zenlelixFileDownloadToDevice(uint64_t device, const char *fileName, const char *fileType, uint64_t timeout,
+    TransferFunc listener, void *userdata)
+{
+    (void) timeout;
+    ENTER();
+    Device *d = findDevice(device);
+    if (!d)
+        return leave(ZE_InvalidHandle);
+    if (d->mode == DEV_MODE_READ)
+        return leave(ZE_NoAccess);
+    FILE *in = fileName ? fopen(fileName, "rb") : NULL;
+    if (!in)
+        return leave(ZE_FileOperationFailure);
+    int slot = -1;
+    for (int i = 0; i < 8; i++)
+        if (d->files[i].data && fileType && strcmp(d->files[i].type, fileType) == 0)
+            slot = i;
+    for (int i = 0; slot < 0 && i < 8; i++)
+        if (!d->files[i].data)
+            slot = i;
+    if (slot < 0)
+    {
+        fclose(in);
+        return leave(ZE_InvalidParameter);
+    }
+    fseek(in, 0, SEEK_END);
+    long size = ftell(in);
+    rewind(in);
+    free(d->files[slot].data);
+    d->files[slot].data = malloc(size + 1);
+    d->files[slot].size = fread(d->files[slot].data, 1, size, in);
+    copyText(d->files[slot].type, fileType, 512);
+    fclose(in);
+    return leave(transfer(device, d->files[slot].data, d->files[slot].size, NULL, listener, userdata));
+}
+
+int zenlelixFileUploadFromDevice(uint64_t device, const char *fileName, const char *fileType, uint64_t timeout,
+    TransferFunc listener, void *userdata)
+{
+    (void) timeout;
+    ENTER();
+    Device *d = findDevice(device);
+    if (!d)
+        return leave(ZE_InvalidHandle);
+    for (int i = 0; i < 8; i++)
+    {
+        if (!d->files[i].data || !fileType || strcmp(d->files[i].type, fileType) != 0)
+            continue;
+        FILE *out = fileName ? fopen(fileName, "wb") : NULL;
+        if (!out)
+            return leave(ZE_FileOperationFailure);
+        int status = transfer(device, d->files[i].data, d->files[i].size, out, listener, userdata);
+        fclose(out);
+        return leave(status);
+    }
+    return leave(ZE_NotFound);
+}
+
+int zenlelixReadMemory(uint64_t device, uint64_t address, char *buffer, uint64_t size)
+{
+    ENTER();
+    Device *d = findDevice(device);
+    if (!d)
+        return leave(ZE_InvalidHandle);
+    if (address > MEMORY_SIZE || size > MEMORY_SIZE - address)
+        return leave(ZE_InvalidParameter);
+    memcpy(buffer, d->memory + address, size);
+    return leave(ZE_Success);
+}
+
+int zenlelixWriteMemory(uint64_t device, uint64_t address, const char *buffer, uint64_t size)
+{
+    ENTER();
+    Device *d = findDevice(device);
+    if (!d)
+        return leave(ZE_InvalidHandle);
+    if (d->mode == DEV_MODE_READ)
+        return leave(ZE_NoAccess);
+    if (address > MEMORY_SIZE || size > MEMORY_SIZE - address)
+        return leave(ZE_InvalidParameter);
+    memcpy(d->memory + address, buffer, buffer ? strnlen(buffer, size) : 0);
     return leave(ZE_Success);
 }
