@@ -83,7 +83,8 @@ namespace BraleLix.Tests
             });
 
             camera.StartAcquisition((ZenlelixAcquisitionMode) 4);
-            Thread.Sleep(400);
+            Assert.True(SpinWait.SpinUntil(() => Volatile.Read(ref count) == 4, Wait));
+            Thread.Sleep(300);
             camera.StopAcquisition();
 
             Assert.Equal(4, count);

@@ -13,7 +13,7 @@ namespace BraleLix.Tests
     /// The low-level jobs, reached through zenlelix.* with the NativeHandle of a discovered and
     /// opened Camera. Records are read at the offsets of their __Internal layouts.
     /// </summary>
-    public unsafe class ZenlelixTests : SimulatedCameraTest
+    public class ZenlelixTests : SimulatedCameraTest
     {
         private const ZenlelixModuleLevel Device = ZenlelixModuleLevel.ZENLELIX_DEVICE_MODULE;
         private const ZenlelixErr Success = ZenlelixErr.ZenlelixSuccess;
@@ -26,7 +26,7 @@ namespace BraleLix.Tests
         private static string Text(IntPtr record, int offset) => Marshal.PtrToStringUTF8(record + offset);
 
         [Fact]
-        public void Features_OfEveryTypeAreSetAndReadBack()
+        public unsafe void Features_OfEveryTypeAreSetAndReadBack()
         {
             var camera = OpenCamera();
             bool flag = false, active = true;
@@ -65,7 +65,7 @@ namespace BraleLix.Tests
         }
 
         [Fact]
-        public void FeatureParameters_TreeAndEnumEntriesAreFilled()
+        public unsafe void FeatureParameters_TreeAndEnumEntriesAreFilled()
         {
             var camera = OpenCamera();
             var parameter = new ZenlelixFeatureParameter();
@@ -117,7 +117,7 @@ namespace BraleLix.Tests
         }
 
         [Fact]
-        public void Producers_AndDeviceInfoOfTheLastDiscovery()
+        public unsafe void Producers_AndDeviceInfoOfTheLastDiscovery()
         {
             WriteProducer("a.cti", "A1,Alpha,M,V,1,1");
             WriteProducer("b.cti", "B1,Beta,M,V,2,1");
@@ -139,7 +139,7 @@ namespace BraleLix.Tests
         }
 
         [Fact]
-        public void File_DownloadedAndUploadedComesBackWithProgress()
+        public unsafe void File_DownloadedAndUploadedComesBackWithProgress()
         {
             var camera = OpenCamera();
             var source = Path.Combine(Folder, "firmware.bin");
@@ -163,7 +163,7 @@ namespace BraleLix.Tests
         }
 
         [Fact]
-        public void Memory_WrittenReadsBackAndHoldsTheUserDataRegister()
+        public unsafe void Memory_WrittenReadsBackAndHoldsTheUserDataRegister()
         {
             var camera = OpenCamera();
             var buffer = stackalloc sbyte[5];
@@ -181,7 +181,7 @@ namespace BraleLix.Tests
         }
 
         [Fact]
-        public void DeviceEvent_NamesTheChangedFeatureAndEndsOnKill()
+        public async Task DeviceEvent_NamesTheChangedFeatureAndEndsOnKill()
         {
             var camera = OpenCamera();
             ulong evt = 0;
@@ -194,10 +194,10 @@ namespace BraleLix.Tests
             Assert.Equal(camera, (ulong) Marshal.ReadInt64(data.__Instance, 8));
 
             var wait = Task.Run(() => zenlelix.WaitForEvent(evt, 10000, data));
-            Assert.False(wait.Wait(100));
+            await Task.Delay(100);
+            Assert.False(wait.IsCompleted);
             Assert.Equal(Success, zenlelix.EventKill(evt));
-            Assert.True(wait.Wait(2000));
-            Assert.Equal(ZenlelixErr.ZenlelixAborted, wait.Result);
+            Assert.Equal(ZenlelixErr.ZenlelixAborted, await wait.WaitAsync(TimeSpan.FromSeconds(2)));
             Assert.Equal(Success, zenlelix.UnregisterEvent(evt));
         }
 
@@ -220,7 +220,7 @@ namespace BraleLix.Tests
         }
 
         [Fact]
-        public void LibraryInformation_VersionBitsPerPixelAndErrorText()
+        public unsafe void LibraryInformation_VersionBitsPerPixelAndErrorText()
         {
             StartLibrary();
             uint major = 0, minor = 0, patch = 0, revision = 0, build = 0;
