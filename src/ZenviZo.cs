@@ -823,6 +823,7 @@ namespace BraleLix
                 internal static extern global::System.IntPtr cctor(global::System.IntPtr __instance, global::System.IntPtr _0);
             }
         }
+
         /// <summary>
         /// <para>Stores one delivered image, as zenlelix.GetNextImage fills it.</para>
         /// </summary>
