@@ -51,8 +51,7 @@ namespace BraleLix
                 handle = h;
             }
 
-            // Calling Open again appends another set of streams to the same list and subscribes
-            // each new one to state changes.
+            // Close empties the list, so each opening holds only its own streams.
             CreateDataStreams();
 
             return this;
@@ -67,6 +66,13 @@ namespace BraleLix
             {
                 if (IsOpen())
                 {
+                    foreach (var stream in dataStreams)
+                    {
+                        AcquisitionStateChangeEvent -= stream.OnAcquisitionStateChange;
+                        stream.Dispose();
+                    }
+                    dataStreams.Clear();
+
                     // The handle is cleared before any error is thrown, so a failed close still
                     // counts as closed and a second Close does nothing.
                     var status = zenlelix.CloseDevice(handle);

@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using System.Threading;
 using BraleLix.Exceptions;
 using BraleLix.ZENLELIX;
 using Xunit;
@@ -46,6 +48,30 @@ namespace BraleLix.Tests
             Assert.True(camera.IsOpen());
             Assert.Equal(3u, camera.NumDataStreams);
             Assert.Equal(3, streams.Select(s => s.Identifier).Distinct().Count());
+            camera.Close();
+        }
+
+        [Fact]
+        public void DataStreams_AfterCloseAndReopenAreOnlyTheNewOnesAndDeliverImages()
+        {
+            var camera = StartLibrary().Discovery.Cameras.Single();
+            var first = camera.DataStreams[0];
+            first.Register((sender, image) => image.Dispose());
+            camera.Close();
+            Assert.Equal(0ul, first.NativeHandle.Value);
+
+            var streams = camera.DataStreams;
+            Assert.Equal((int) camera.NumDataStreams, streams.Count);
+
+            var count = 0;
+            streams[0].Register((sender, image) =>
+            {
+                Interlocked.Increment(ref count);
+                image.Dispose();
+            });
+            camera.StartAcquisition();
+            Assert.True(SpinWait.SpinUntil(() => Volatile.Read(ref count) > 0, TimeSpan.FromSeconds(5)));
+            camera.StopAcquisition();
             camera.Close();
         }
     }
