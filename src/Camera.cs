@@ -43,6 +43,8 @@ namespace BraleLix
         /// </summary> 
         public Camera Open(ZenlelixDeviceAccessMode mode = ZenlelixDeviceAccessMode.ZENLELIX_DEV_MODE_EXCLUSIVE)
         {
+            // An earlier opening is closed first, so its handle and streams are released.
+            Close();
             lock (handle)
             {
                 ulong h = 0;
@@ -212,24 +214,23 @@ namespace BraleLix
 
         private void BeforeAcquisitionStart()
         {
-            // These raise the event directly. They throw NullReferenceException when nothing is
-            // subscribed, which happens when the camera was never opened.
-            AcquisitionStateChangeEvent(this, AcquisitionState.Starting);
+            // With nothing subscribed, as on a camera never opened, these raise nothing.
+            AcquisitionStateChangeEvent?.Invoke(this, AcquisitionState.Starting);
         }
 
         private void BeforeAcquisitionStop()
         {
-            AcquisitionStateChangeEvent(this, AcquisitionState.Stopping);
+            AcquisitionStateChangeEvent?.Invoke(this, AcquisitionState.Stopping);
         }
 
         private void AfterAcquisitionStarted()
         {
-            AcquisitionStateChangeEvent(this, AcquisitionState.Running);
+            AcquisitionStateChangeEvent?.Invoke(this, AcquisitionState.Running);
         }
 
         private void AfterAcquisitionStopped()
         {
-            AcquisitionStateChangeEvent(this, AcquisitionState.Stopped);
+            AcquisitionStateChangeEvent?.Invoke(this, AcquisitionState.Stopped);
         }
     }
 }

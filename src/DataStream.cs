@@ -102,6 +102,7 @@ namespace BraleLix
 
         public void Dispose()
         {
+            StopAcquisitionThread();
             Close();
         }
 
@@ -116,8 +117,9 @@ namespace BraleLix
 
             if (state == AcquisitionState.Starting)
             {
-                // The stream is reopened before the thread starts, so a new buffer count is used
-                // for this acquisition.
+                // A thread of an earlier start is stopped first. The stream is reopened before the
+                // thread starts, so a new buffer count is used for this acquisition.
+                StopAcquisitionThread();
                 CheckIfOptionsChanged();
                 StartGrabThread();
             }

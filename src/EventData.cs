@@ -112,16 +112,26 @@ namespace BraleLix
             keepRunning = false;
             if (IsEventRegistered)
             {
+                ZenlelixErr status;
                 lock (evtHandle)
                 {
-                    var status = zenlelix.EventKill(evtHandle);
+                    status = zenlelix.EventKill(evtHandle);
                     if (status != ZenlelixErr.ZenlelixSuccess)
                     {
                         Console.WriteLine("Error killing event: " + ((int) status));
                     }
+                }
 
+                // Join runs outside the lock, because the thread may be waiting for it at the top
+                // of its loop. Called from a handler on that thread, Stop does not wait for itself:
+                // the loop ends when the handler returns.
+                if (Thread.CurrentThread != eventThread)
+                {
                     eventThread.Join();
+                }
 
+                lock (evtHandle)
+                {
                     status = zenlelix.UnregisterEvent(evtHandle);
                     evtHandle = 0;
                     Helper.ThrowIfErr(status);

@@ -57,7 +57,7 @@ namespace BraleLix
 
         public void Dispose()
         {
-            Stop();
+            fetcher?.Stop();
         }
 
         public void OnEvent(object sender, ZenlelixErr err, EventData evtData)

@@ -136,7 +136,7 @@ namespace BraleLix.ZENLELIX
         /// Copies 76 bytes from the argument's instance, so the argument's native block must be at
         /// least that large.
         /// </summary>
-        public zenlelixCalibrationParams(ZenlelixAcquistionStatistics _0)
+        public zenlelixCalibrationParams(zenlelixCalibrationParams _0)
         {
             __Instance = Marshal.AllocHGlobal(sizeof(__Internal));
             __ownsNativeInstance = true;

@@ -2,8 +2,10 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using System.Threading;
+using BraleLix.Exceptions;
 using BraleLix.ZENLELIX;
 using Xunit;
 
@@ -118,11 +120,64 @@ namespace BraleLix.Tests
         }
 
         [Fact]
-        public void StartAcquisition_OnACameraNeverOpenedThrowsNullReference()
+        public void StopAcquisition_FromAnImageHandlerReturns()
+        {
+            var camera = StartLibrary("CAM1,Camera One,M,V,S,1").Discovery.Cameras.Single();
+            var stopped = false;
+            camera.DataStreams[0].Register((sender, image) =>
+            {
+                image.Dispose();
+                if (!stopped)
+                {
+                    camera.StopAcquisition();
+                    Volatile.Write(ref stopped, true);
+                }
+            });
+
+            camera.StartAcquisition();
+            Assert.True(SpinWait.SpinUntil(() => Volatile.Read(ref stopped), Wait));
+            camera.Close();
+        }
+
+        [Fact]
+        public void StartAcquisition_OnACameraNeverOpenedThrowsInvalidHandle()
         {
             var camera = StartLibrary().Discovery.Cameras.Single();
 
-            Assert.Throws<NullReferenceException>(() => camera.StartAcquisition());
+            var e = Assert.Throws<GenericException>(() => camera.StartAcquisition());
+            Assert.Equal(ZenlelixErr.ZenlelixInvalidHandle, e.ErrorCode);
+        }
+
+        [Fact]
+        public void Close_DuringAcquisitionEndsTheFetchThreads()
+        {
+            var camera = StartLibrary().Discovery.Cameras.Single();
+            var count = 0;
+            foreach (var stream in camera.DataStreams)
+            {
+                stream.Register((sender, image) =>
+                {
+                    Interlocked.Increment(ref count);
+                    image.Dispose();
+                });
+            }
+            camera.StartAcquisition();
+            Assert.True(SpinWait.SpinUntil(() => Volatile.Read(ref count) > 0, Wait));
+
+            camera.Close();
+            // A fetch thread left running on a closed stream would fail on every pass.
+            var failures = 0;
+            EventHandler<FirstChanceExceptionEventArgs> onThrow = (sender, e) =>
+            {
+                if (e.Exception is GenericException g && g.ErrorCode == ZenlelixErr.ZenlelixInvalidHandle)
+                {
+                    Interlocked.Increment(ref failures);
+                }
+            };
+            AppDomain.CurrentDomain.FirstChanceException += onThrow;
+            Thread.Sleep(300);
+            AppDomain.CurrentDomain.FirstChanceException -= onThrow;
+            Assert.Equal(0, failures);
         }
 
         [Fact]

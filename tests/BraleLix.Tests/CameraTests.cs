@@ -52,6 +52,23 @@ namespace BraleLix.Tests
         }
 
         [Fact]
+        public void Open_OfAnOpenCameraClosesTheEarlierHandleAndStreams()
+        {
+            var camera = StartLibrary().Discovery.Cameras.Single();
+            var first = camera.DataStreams[0];
+            first.Register((sender, image) => image.Dispose());
+            var earlier = camera.NativeHandle.Value;
+
+            camera.Open();
+
+            uint num = 0;
+            Assert.Equal(ZenlelixErr.ZenlelixInvalidHandle, zenlelix.GetNumberOfDataStreams(earlier, ref num));
+            Assert.Equal(0ul, first.NativeHandle.Value);
+            Assert.Equal((int) camera.NumDataStreams, camera.DataStreams.Count);
+            camera.Close();
+        }
+
+        [Fact]
         public void DataStreams_AfterCloseAndReopenAreOnlyTheNewOnesAndDeliverImages()
         {
             var camera = StartLibrary().Discovery.Cameras.Single();
