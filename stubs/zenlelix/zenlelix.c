@@ -1,5 +1,5 @@
 /* Stand-in for the native camera SDK "ZENLELIX" and its cameras, which these machines do not have.
- * Written from the library's callers (src/ZENLELIX/zenlelix.2.cs and the __Internal layouts): it
+ * Written from the library's callers (src/ZENLELIX/ZENLELIXFunctions.cs and the __Internal layouts): it
  * exports the entry points that the bindings name and serves simulated cameras that it reads from
  * producer files, one camera a line: identifier,name,model,vendor,serialNumber,numberOfStreams.
  * Built with cc -shared -fPIC -pthread into libZENLELIX.so next to the programs. */
