@@ -477,7 +477,7 @@ namespace BraleLix
                 /// </summary>
                 internal ZenlelixTLProducerInfos.__Internal tlProducerInfos;
                 internal ZenlelixDeviceAccessStatus accessStatus;
-                internal ulong timestampFrequediscncy;
+                internal ulong timestampFrequency;
 
                 [SuppressUnmanagedCodeSecurity]
                 [DllImport("../ZENLELIX.dll", EntryPoint = "??0csiDeviceInfo@ZENLELIX@@QEAA@AEBU01@@Z", CallingConvention = CallingConvention.Cdecl)]
