@@ -49,7 +49,7 @@ namespace BraleLix
                     return null;
                 ZenlelixLogUserData managed;
                 if (NativeToManagedMap.TryGetValue(native, out managed))
-                    return (ZenlelixLogUserData) managed;
+                    return managed;
                 managed = ZenlelixLogUserData.__CreateInstance(native, skipVTables);
                 if (saveInstance)
                     NativeToManagedMap[native] = managed;
@@ -121,7 +121,7 @@ namespace BraleLix
                     return null;
                 ZenlelixMemTransferInfo managed;
                 if (NativeToManagedMap.TryGetValue(native, out managed))
-                    return (ZenlelixMemTransferInfo) managed;
+                    return managed;
                 managed = ZenlelixMemTransferInfo.__CreateInstance(native, skipVTables);
                 if (saveInstance)
                     NativeToManagedMap[native] = managed;
@@ -263,7 +263,7 @@ namespace BraleLix
                     return null;
                 ZenlelixTLProducerInfos managed;
                 if (NativeToManagedMap.TryGetValue(native, out managed))
-                    return (ZenlelixTLProducerInfos) managed;
+                    return managed;
                 managed = ZenlelixTLProducerInfos.__CreateInstance(native, skipVTables);
                 if (saveInstance)
                     NativeToManagedMap[native] = managed;
@@ -381,7 +381,7 @@ namespace BraleLix
                     return null;
                 ZenlelixDeviceInfo managed;
                 if (NativeToManagedMap.TryGetValue(native, out managed))
-                    return (ZenlelixDeviceInfo) managed;
+                    return managed;
                 managed = ZenlelixDeviceInfo.__CreateInstance(native, skipVTables);
                 if (saveInstance)
                     NativeToManagedMap[native] = managed;
@@ -507,7 +507,7 @@ namespace BraleLix
                     return null;
                 ZenlelixDiscoveryInfo managed;
                 if (NativeToManagedMap.TryGetValue(native, out managed))
-                    return (ZenlelixDiscoveryInfo) managed;
+                    return managed;
                 managed = ZenlelixDiscoveryInfo.__CreateInstance(native, skipVTables);
                 if (saveInstance)
                     NativeToManagedMap[native] = managed;
@@ -636,7 +636,7 @@ namespace BraleLix
                     return null;
                 ZenlelixDataStreamInfo managed;
                 if (NativeToManagedMap.TryGetValue(native, out managed))
-                    return (ZenlelixDataStreamInfo) managed;
+                    return managed;
                 managed = ZenlelixDataStreamInfo.__CreateInstance(native, skipVTables);
                 if (saveInstance)
                     NativeToManagedMap[native] = managed;
@@ -741,7 +741,7 @@ namespace BraleLix
                     return null;
                 ZenlelixImageInfo managed;
                 if (NativeToManagedMap.TryGetValue(native, out managed))
-                    return (ZenlelixImageInfo) managed;
+                    return managed;
                 managed = ZenlelixImageInfo.__CreateInstance(native, skipVTables);
                 if (saveInstance)
                     NativeToManagedMap[native] = managed;

@@ -99,8 +99,8 @@ namespace BraleLix.ZENLELIX
             if (native == global::System.IntPtr.Zero)
                 return null;
             ZenlelixFeatureParameter managed;
-            if (NativeToManagedMap.TryGetValue((global::System.IntPtr) native, out managed))
-                return (ZenlelixFeatureParameter) managed;
+            if (NativeToManagedMap.TryGetValue(native, out managed))
+                return managed;
             var result = ZenlelixFeatureParameter.__CreateInstance(native, skipVTables);
             if (saveInstance)
                 NativeToManagedMap[native] = result;
@@ -217,8 +217,8 @@ namespace BraleLix.ZENLELIX
             if (native == global::System.IntPtr.Zero)
                 return null;
             ZenlelixEventUserData managed;
-            if (NativeToManagedMap.TryGetValue((global::System.IntPtr) native, out managed))
-                return (ZenlelixEventUserData) managed;
+            if (NativeToManagedMap.TryGetValue(native, out managed))
+                return managed;
             var result = ZenlelixEventUserData.__CreateInstance(native, skipVTables);
             if (saveInstance)
                 NativeToManagedMap[native] = result;
@@ -283,8 +283,8 @@ namespace BraleLix.ZENLELIX
             if (native == global::System.IntPtr.Zero)
                 return null;
             ZenlelixMemTransferUserData managed;
-            if (NativeToManagedMap.TryGetValue((global::System.IntPtr) native, out managed))
-                return (ZenlelixMemTransferUserData) managed;
+            if (NativeToManagedMap.TryGetValue(native, out managed))
+                return managed;
             var result = ZenlelixMemTransferUserData.__CreateInstance(native, skipVTables);
             if (saveInstance)
                 NativeToManagedMap[native] = result;
