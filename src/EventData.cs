@@ -77,15 +77,12 @@ namespace BraleLix
             // Each pass rechecks registration, so the loop ends once Stop has cleared evtHandle.
             while (keepRunning)
             {
-                ulong h = 0;
                 lock (evtHandle)
                 {
                     if (!IsEventRegistered)
                     {
                         return;
                     }
-
-                    h = evtHandle;
                 }
 
                 try
@@ -93,7 +90,7 @@ namespace BraleLix
                     var evtData = WaitForEvent();
                     NewEvent(this, ZenlelixErr.ZenlelixSuccess, evtData);
                 }
-                catch (AbortedException e)
+                catch (AbortedException)
                 {
                     return;
                 }
