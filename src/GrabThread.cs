@@ -22,10 +22,10 @@ namespace BraleLix
 
         public event NewImageHandler NewImageEvent;
 
-        public GrabThread(Handle m_handle, Options m_options)
+        public GrabThread(Handle handle, Options options)
         {
-            this.handle = m_handle;
-            this.options = m_options;
+            this.handle = handle;
+            this.options = options;
         }
 
         /// <summary>

@@ -6,8 +6,8 @@ namespace BraleLix
 {
     class NewBufferEventFetcher : EventFetcher
     {
-        public NewBufferEventFetcher(Handle eventHandle, NewEventHandler handler, Options options) : 
-            base(eventHandle, ZenlelixEventType.ZENLELIX_EVT_NEWIMAGEDATA, handler, options, ZenlelixModuleLevel.ZENLELIX_STREAM_MODULE)
+        public NewBufferEventFetcher(Handle streamHandle, NewEventHandler handler, Options options) : 
+            base(streamHandle, ZenlelixEventType.ZENLELIX_EVT_NEWIMAGEDATA, handler, options, ZenlelixModuleLevel.ZENLELIX_STREAM_MODULE)
         {
         }
 
